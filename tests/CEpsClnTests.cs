@@ -26,11 +26,10 @@ public class CEpsClnTests
         Timer timer = new Timer { Interval = 200 };
         timer.Tick += (s, e) =>
         {
-            foreach (Form form in Application.OpenForms)
+            if (Application.OpenForms.Count > 0)
             {
                 shown = true;
-                form.Close();
-                return;
+                Application.OpenForms[0].Close();
             }
         };
         timer.Start();
