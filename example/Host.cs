@@ -1,5 +1,5 @@
-// Stands in for the web page and its host, which create the control by ProgId csharpAx.CEpsCln,
-// ask it through IObjectSafety whether it is safe for scripting, then call it from script.
+// Stands in for the web page and its host: asks the control through IObjectSafety whether
+// it is safe for scripting, then calls it as the page's script does.
 using System;
 using csharp.activex.epscln;
 

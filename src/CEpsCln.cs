@@ -36,22 +36,27 @@ namespace csharp.activex.epscln
     public class IObjectSafetyImpl : IObjectSafety
     {
         private ObjectSafetyOptions m_options = ObjectSafetyOptions.INTERFACESAFE_FOR_UNTRUSTED_CALLER | ObjectSafetyOptions.INTERFACESAFE_FOR_UNTRUSTED_DATA;
+        private static bool IsScriptable(Guid iid) // IDispatch or IEpsCln
+        {
+            return iid == new Guid("00020400-0000-0000-C000-000000000046") || iid == typeof(IEpsCln).GUID;
+        }
+
         public long GetInterfaceSafetyOptions(ref Guid iid,
         out int pdwSupportedOptions, out int pdwEnabledOptions)
         {
-            pdwSupportedOptions = (int)m_options;
-            pdwEnabledOptions = (int)m_options;
+            pdwSupportedOptions = IsScriptable(iid) ? (int)m_options : 0;
+            pdwEnabledOptions = IsScriptable(iid) ? (int)m_options : 0;
 
 
             // Fill in flags indicating that Object is safe for scripting
-            return 0; // S_OK
+            return IsScriptable(iid) ? 0 : 0x80004002; // S_OK or E_NOINTERFACE
         }
 
         public long SetInterfaceSafetyOptions(ref Guid iid,
         int dwOptionSetMask, int dwEnabledOptions)
         {
             // The safety level requested by the calling program is ignored.
-            return 0; // S_OK
+            return IsScriptable(iid) ? 0 : 0x80004002; // S_OK or E_NOINTERFACE
         }
     }
 

@@ -1,5 +1,5 @@
-/* Stand-in for Windows' user32.dll, which Mono loads as stubs/libuser32.so.
-   A window of class C is the named pipe /tmp/C that a running program reads. */
+/* Stand-in for Windows' user32.dll; Mono loads it as stubs/libuser32.so.
+   A window of class C is the named pipe /tmp/C that its program reads. */
 #include <fcntl.h>
 #include <stdio.h>
 #include <unistd.h>

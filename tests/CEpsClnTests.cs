@@ -17,6 +17,9 @@ public class CEpsClnTests
         Assert.Equal(3, supported);
         Assert.Equal(3, enabled);
         Assert.Equal(0, safety.SetInterfaceSafetyOptions(ref iid, 3, 3));
+        iid = Guid.NewGuid();
+        Assert.Equal(0x80004002, safety.GetInterfaceSafetyOptions(ref iid, out supported, out enabled));
+        Assert.Equal(0x80004002, safety.SetInterfaceSafetyOptions(ref iid, 3, 3));
     }
 
     [Fact]
