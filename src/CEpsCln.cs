@@ -44,12 +44,13 @@ namespace csharp.activex.epscln
         public long GetInterfaceSafetyOptions(ref Guid iid,
         out int pdwSupportedOptions, out int pdwEnabledOptions)
         {
-            pdwSupportedOptions = IsScriptable(iid) ? (int)m_options : 0;
-            pdwEnabledOptions = IsScriptable(iid) ? (int)m_options : 0;
+            bool safe = IsScriptable(iid);
+            pdwSupportedOptions = safe ? (int)m_options : 0;
+            pdwEnabledOptions = safe ? (int)m_options : 0;
 
 
             // Fill in flags indicating that Object is safe for scripting
-            return IsScriptable(iid) ? 0 : 0x80004002; // S_OK or E_NOINTERFACE
+            return safe ? 0 : 0x80004002; // S_OK or E_NOINTERFACE
         }
 
         public long SetInterfaceSafetyOptions(ref Guid iid,
